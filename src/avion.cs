@@ -117,10 +117,8 @@ public class avion : MonoBehaviour
         level = Application.loadedLevel;
         // Each level grants one extra rocket over the base 10, so level 3 starts with 13.
         brojRaketa += level;
+        // Lives carry over from the level before; level 1 sets 3 below.
         life = PlayerPrefs.GetInt("Life");
-        // The saved life count is read but always overwritten here, so every level starts with 3
-        // lives.
-        life = 3;
         // Per-level horizontal bounds and base speed. Level numbers outside 1 to 12 keep the field
         // defaults, which leaves both bounds at zero and divides by zero in the minimap formula.
         switch (level)

@@ -139,9 +139,9 @@ public class pauseMenu1 : MonoBehaviour
 
 		if (Application.loadedLevelName == "1-2") {
 			if (GoogleAnalytics.instance) GoogleAnalytics.instance.LogScreen("Menu, next level: " + level);
-			// The heading is picked by bestLevel, not Level. Any value outside 1 to 12 leaves t1
-			// and t2 unchanged.
-			switch (bestLevel) {
+			// The heading names the next level played, the saved Level. Any value outside 1 to 12
+			// leaves t1 and t2 unchanged.
+			switch (level) {
 			case 1:
 				t1.text = "Next level 1: Slow flight";
 				t2.text = "Collect gates and avoid other planes";
@@ -364,10 +364,9 @@ public class pauseMenu1 : MonoBehaviour
 		GUILayout.Label("All scores will be lost.");
 		GUILayout.Label("Controls will revert to default (arcade)!");
 		GUILayout.BeginHorizontal();
-			// Only the Level key is reset. Scores, bestLevel and the control and sensitivity keys
-			// are left untouched.
+			// Every saved setting is deleted: scores, bestLevel, controls and sensitivity.
 			if (GUILayout.Button("Click to reset ALL settings to default!")) {
-				PlayerPrefs.DeleteKey("Level");
+				PlayerPrefs.DeleteAll();
 				PlayerPrefs.SetInt("Level", 1);
 				UnPauseGame();
 				// Unpausing first restores timeScale, so the loaded scene does not start frozen.
@@ -506,10 +505,10 @@ public class pauseMenu1 : MonoBehaviour
 				currentPage = Page.Levels;
 			
 		if( GUILayout.Button( "Close menu (return to game)" ) ) {
-            // UnPauseGame sets timeScale from savedTimeScale right after, so that saved value is
-            // the one that lasts.
-            Time.timeScale = 1;
+            // UnPauseGame restores savedTimeScale, which is 0 when Main MENU was pressed while
+            // paused, so timeScale is set to 1 after it.
 			UnPauseGame();
+            Time.timeScale = 1;
 		}
 		
 		EndPage();
