@@ -503,6 +503,9 @@ public class pauseMenu1 : MonoBehaviour
 		
 		if( GUILayout.Button( "LEVELS and level times" ) )
 				currentPage = Page.Levels;
+
+		if( GUILayout.Button( "RESET settings" ) )
+			currentPage = Page.Reset;
 			
 		if( GUILayout.Button( "Close menu (return to game)" ) ) {
             // UnPauseGame restores savedTimeScale, which is 0 when Main MENU was pressed while
