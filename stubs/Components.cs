@@ -1,7 +1,6 @@
 // Stand-in for the engine's physics, audio and rendering components. A collider is an axis-aligned
 // box round its object's position; forces are kept, not integrated; nothing is heard or drawn.
 using System;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -28,13 +27,16 @@ namespace UnityEngine
             float far = float.PositiveInfinity;
             for (int axis = 0; axis < 3; axis++)
             {
-                float low = (min[axis] - origin[axis]) / direction[axis];
-                float high = (max[axis] - origin[axis]) / direction[axis];
                 if (direction[axis] == 0)
                 {
-                    low = origin[axis] < min[axis] || origin[axis] > max[axis] ? float.PositiveInfinity : float.NegativeInfinity;
-                    high = -low;
+                    if (origin[axis] < min[axis] || origin[axis] > max[axis])
+                    {
+                        return float.PositiveInfinity;
+                    }
+                    continue;
                 }
+                float low = (min[axis] - origin[axis]) / direction[axis];
+                float high = (max[axis] - origin[axis]) / direction[axis];
                 near = Math.Max(near, Math.Min(low, high));
                 far = Math.Min(far, Math.Max(low, high));
             }
@@ -59,7 +61,7 @@ namespace UnityEngine
             hitInfo = new RaycastHit();
             hitInfo.distance = maxDistance;
             Vector3 unit = direction.normalized;
-            foreach (Collider box in Engine.objects.SelectMany(o => o.components).OfType<Collider>())
+            foreach (Collider box in Engine.All<Collider>())
             {
                 float distance = box.Entry(origin, unit);
                 if (distance > 0 && distance < hitInfo.distance)

@@ -16,7 +16,6 @@ namespace UnityEngine
         /// </summary>
         public static string[] scenes = new string[0];
         public static Action<int> build;
-        public static float step = 0.02f;
 
         /// <summary>
         /// The objects in the scene; prefabs stay out of it.
@@ -31,6 +30,7 @@ namespace UnityEngine
         public static float? slider;
         public static readonly List<string> drawn = new List<string>();
 
+        const float step = 0.02f;
         internal static int pendingLevel = -1;
         static int frameCount;
         static readonly List<(Object target, float due)> destroys = new List<(Object, float)>();
@@ -80,7 +80,7 @@ namespace UnityEngine
             frameCount++;
             Time.deltaTime = step * Time.timeScale;
             Time.time += Time.deltaTime;
-            List<MonoBehaviour> live = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+            List<MonoBehaviour> live = All<MonoBehaviour>().ToList();
             foreach (MonoBehaviour behaviour in live.Where(b => b.enabled && !b.started))
             {
                 behaviour.started = true;
@@ -123,6 +123,14 @@ namespace UnityEngine
                 pendingLevel = -1;
                 Load(level);
             }
+        }
+
+        /// <summary>
+        /// The scene's components of that type.
+        /// </summary>
+        internal static IEnumerable<T> All<T>()
+        {
+            return objects.SelectMany(o => o.components).OfType<T>();
         }
 
         public static void Press(KeyCode key)
@@ -219,7 +227,7 @@ namespace UnityEngine
         /// </summary>
         static void Triggers()
         {
-            List<Collider> colliders = objects.SelectMany(o => o.components).OfType<Collider>().ToList();
+            List<Collider> colliders = All<Collider>().ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
             {

@@ -64,7 +64,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         D,
         Escape
     }
@@ -73,9 +72,7 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Stationary
     }
 
     public struct Touch
