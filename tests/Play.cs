@@ -1,5 +1,5 @@
 // Loads the example's scenes through the engine stand-in for the tests, with fresh saved
-// settings, and reads the scene back.
+// settings and input, and reads the scene back.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,14 +9,23 @@ using Xunit;
 static class Play
 {
     /// <summary>
-    /// Loads the scene with the saved settings cleared, then sets the given ones.
+    /// Loads the scene with the saved settings cleared, then the given ones saved.
     /// </summary>
-    public static void Load(string scene, params (string key, int value)[] saved)
+    public static void Load(string scene, params (string key, object value)[] saved)
     {
         PlayerPrefs.DeleteAll();
-        foreach ((string key, int value) in saved)
+        Engine.Touch();
+        Engine.SetAxis("Vertical", 0);
+        foreach ((string key, object value) in saved)
         {
-            PlayerPrefs.SetInt(key, value);
+            if (value is float f)
+            {
+                PlayerPrefs.SetFloat(key, f);
+            }
+            else
+            {
+                PlayerPrefs.SetInt(key, (int) value);
+            }
         }
         Scenes.Start(scene);
     }
@@ -24,21 +33,20 @@ static class Play
     /// <summary>
     /// Loads a level and closes the menu that it starts paused with.
     /// </summary>
-    public static void Fly(string scene, params (string key, int value)[] saved)
+    public static void Fly(string scene, params (string key, object value)[] saved)
     {
         Load(scene, saved);
         Click("Close menu (return to game)");
     }
 
+    /// <summary>
+    /// Clicks in one frame; the next frame draws what the click led to.
+    /// </summary>
     public static void Click(string text)
     {
         Engine.clicked = text;
         Engine.Frame();
-    }
-
-    public static GameObject Find(string name)
-    {
-        return GameObject.Find(name);
+        Engine.Frame();
     }
 
     public static T Get<T>(string name) where T : Component
@@ -46,18 +54,28 @@ static class Play
         return (T) GameObject.Find(name).GetComponent(typeof(T));
     }
 
-    public static int Count(string tag)
+    public static GameObject Plane
     {
-        return GameObject.FindGameObjectsWithTag(tag).Length;
+        get { return GameObject.FindGameObjectWithTag("Avion"); }
     }
 
-    public static bool Drew(string item)
+    public static float Angle(GameObject o)
     {
-        return Engine.drawn.Contains(item);
+        return o.transform.rotation.eulerAngles.z;
     }
 
     public static string Info
     {
         get { return Get<GUIText>("Info").text; }
+    }
+
+    public static GameObject Copy(GameObject prefab, Vector3 position)
+    {
+        return (GameObject) Object.Instantiate(prefab, position, Quaternion.identity);
+    }
+
+    public static int Count(string name)
+    {
+        return Engine.objects.Count(o => o.name == name);
     }
 }
