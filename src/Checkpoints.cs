@@ -66,12 +66,17 @@ public class checkpoints : MonoBehaviour
                 AvionCheckpoint.currentCheckpoint = 0;
             }
             currentKapija = AvionCheckpoint.currentCheckpoint;
-            previousKapija = AvionCheckpoint.currentCheckpoint - 1;
+            previousKapija = (currentKapija > 0 ? currentKapija : ((AvionCheckpoint) playerTransform.GetComponent(typeof(AvionCheckpoint))).checkPointArray.Length) - 1;
             nextKapija = AvionCheckpoint.currentCheckpoint + 1;
             playerTransform.SendMessage("Kapija");
-            // Scene objects are found by name plus index. The names must exist for the next,
-            // previous and current index, or the lookup returns null and this call throws.
-            GameObject.Find("/Kapije/CheckPintTrigger" + nextKapija).renderer.material.color = Color.red;
+            // Scene objects are found by name plus index. The names must exist for the previous
+            // and current index, or the lookup returns null and this call throws. After the last
+            // gate the next one is the first, which may already have shrunk away.
+            GameObject nextGate = GameObject.Find("/Kapije/CheckPintTrigger" + nextKapija);
+            if (nextGate)
+            {
+                nextGate.renderer.material.color = Color.red;
+            }
             GameObject.Find("/font/Text_" + previousKapija).renderer.enabled = false;
             GameObject.Find("/font/Text_" + currentKapija).renderer.enabled = true;
             switch (Application.loadedLevel)

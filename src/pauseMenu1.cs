@@ -508,8 +508,7 @@ public class pauseMenu1 : MonoBehaviour
 			currentPage = Page.Reset;
 			
 		if( GUILayout.Button( "Close menu (return to game)" ) ) {
-            // UnPauseGame restores savedTimeScale, which is 0 when Main MENU was pressed while
-            // paused, so timeScale is set to 1 after it.
+            // UnPauseGame restores savedTimeScale, and timeScale is set to 1 after it.
 			UnPauseGame();
             Time.timeScale = 1;
 		}
@@ -628,9 +627,11 @@ public class pauseMenu1 : MonoBehaviour
 	/// function PauseGame
 	/// </summary>
 	public void PauseGame(){
-		// Pausing twice without unpausing stores 0 here, and a later unpause then leaves the game
-		// frozen.
-		savedTimeScale = Time.timeScale;
+		// Pausing again while paused keeps the saved timeScale, so a later unpause does not leave
+		// the game frozen.
+		if (IsGamePaused() == false) {
+			savedTimeScale = Time.timeScale;
+		}
 		Time.timeScale = 0;
 		int level = Application.loadedLevel;
 

@@ -45,7 +45,7 @@ public class spawnBack : MonoBehaviour {
 			}
 
 			// find height of the cloned spawned object about the terrain
-			if (Physics.Raycast(clone.transform.position, transform.InverseTransformDirection(Vector3.down), out hit, Mathf.Infinity)) {
+			if (Physics.Raycast(clone.transform.position, Vector3.down, out hit, Mathf.Infinity)) {
 				heightAboveGround = hit.distance;
 			} else {
 				heightAboveGround = -1;

@@ -53,11 +53,15 @@ public class GateTests
         Pass(1);
         Assert.False(Play.Get<Light>("L0").enabled);
         Assert.True(Play.Get<Light>("L1").enabled);
-        for (int gate = 2; gate <= 5; gate++)
+        for (int gate = 2; gate <= 4; gate++)
         {
             Pass(gate);
         }
+        Engine.Run(0.5f);
+        Pass(5);
         Assert.Equal(0, AvionCheckpoint.currentCheckpoint);
+        Assert.False(Play.Get<Renderer>("Text_4").enabled);
+        Assert.False(Play.Get<Light>("L4").enabled);
         Engine.Run(0.3f);
         Assert.Equal("1-2", Application.loadedLevelName);
         Assert.Equal(8, PlayerPrefs.GetInt("Level"));

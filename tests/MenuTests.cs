@@ -40,6 +40,10 @@ public class MenuTests
         Assert.False(Drew("button Manual?"));
         Play.Click("Main MENU");
         Assert.Equal(0, Time.timeScale);
+        Play.Click("Main MENU");
+        Engine.Press(KeyCode.Escape);
+        Engine.Frame();
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
