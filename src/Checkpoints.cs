@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// A checkpoint gate. It advances the shared checkpoint index only when the plane passes the

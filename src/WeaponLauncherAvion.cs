@@ -6,7 +6,6 @@
  */
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class WeaponLauncherAvion : MonoBehaviour
@@ -78,9 +77,9 @@ public class WeaponLauncherAvion : MonoBehaviour
 			if (dist < missileRange)
 			{
 				nextFireTime = Time.time;
-				if (Extensions.get_length(SoundGun) > 0)
+				if (SoundGun.Length > 0)
 				{
-					AudioSource.PlayClipAtPoint(SoundGun[UnityEngine.Random.Range(0, Extensions.get_length(SoundGun))], transform.position);
+					AudioSource.PlayClipAtPoint(SoundGun[UnityEngine.Random.Range(0, SoundGun.Length)], transform.position);
 				}
 				Quaternion rotation = transform.rotation;
 				GameObject pMissile = (GameObject)UnityEngine.Object.Instantiate(missile, transform.position, rotation);

@@ -1,7 +1,6 @@
 using System;
 using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Drives one player plane per scene: movement, touch and key steering, rocket firing, altitude
