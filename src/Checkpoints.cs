@@ -39,7 +39,6 @@ public class checkpoints : MonoBehaviour
             if (transform.localScale.y < 0)
             {
                 Destroy(gameObject);
-                Destroy(gameObject.transform.transform.gameObject);
             }
         }
     }
@@ -115,11 +114,10 @@ public class checkpoints : MonoBehaviour
     public virtual GameObject findChildWithTag(string tagToFind, GameObject startingObject)
     {
         Component[] componentsInChildren = startingObject.GetComponentsInChildren(typeof(Transform));
-        Component[] array = componentsInChildren;
         int index = 0;
-        while (index < array.Length)
+        while (index < componentsInChildren.Length)
         {
-            Component component = array[index];
+            Component component = componentsInChildren[index];
             Transform childTransform = component as Transform;
             if (childTransform.gameObject.tag == tagToFind)
             {

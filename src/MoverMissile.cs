@@ -33,9 +33,7 @@ using UnityEngine;
 	void Update () {
 			// Speed and SpeedMax are reassigned every frame from this index, so the tripling below
 			// never compounds across frames for levels 1 to 12.
-			int BROJ = Application.loadedLevel;
-			
-			switch(BROJ){
+			switch(Application.loadedLevel){
 			
 				case 3:
 				Speed = 6;

@@ -81,16 +81,15 @@ public class WeaponLauncherAvion : MonoBehaviour
 				{
 					AudioSource.PlayClipAtPoint(SoundGun[UnityEngine.Random.Range(0, SoundGun.Length)], transform.position);
 				}
-				Quaternion rotation = transform.rotation;
-				GameObject pMissile = (GameObject)UnityEngine.Object.Instantiate(missile, transform.position, rotation);
-				if ((bool)pMissile.GetComponent(typeof(MoverMissile)))
+				GameObject pMissile = (GameObject)UnityEngine.Object.Instantiate(missile, transform.position, transform.rotation);
+				if (pMissile.GetComponent(typeof(MoverMissile)))
 				{
 					((MoverMissile)pMissile.GetComponent(typeof(MoverMissile))).target = target;
 				}
-				if ((bool)pMissile.GetComponent(typeof(Damage)))
+				if (pMissile.GetComponent(typeof(Damage)))
 				{
 				}
-				if ((bool)pMissile.rigidbody)
+				if (pMissile.rigidbody)
 				{
 				}
 				// Update looks the target up again on the next frame.

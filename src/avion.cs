@@ -234,7 +234,7 @@ public class avion : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.D) && brojRaketa > 0)
             {
                 rotate = transform.rotation;
-                bullet = ((GameObject) Instantiate(missile, new Vector3(avionPoint.transform.position.x, avionPoint.transform.position.y, avionPoint.transform.position.z), rotate));
+                bullet = ((GameObject) Instantiate(missile, avionPoint.transform.position, rotate));
                 Quaternion bulletRotation = bullet.transform.rotation;
                 bulletRotation.z = transform.rotation.z;
                 bullet.transform.rotation = bulletRotation;
@@ -251,7 +251,7 @@ public class avion : MonoBehaviour
                 if (Input.GetTouch(i).tapCount == 2 && brojRaketa > 0)
                 {
                     rotate = transform.rotation;
-                    bullet = ((GameObject) Instantiate(missile, new Vector3(avionPoint.transform.position.x, avionPoint.transform.position.y, avionPoint.transform.position.z), rotate));
+                    bullet = ((GameObject) Instantiate(missile, avionPoint.transform.position, rotate));
                     Quaternion bulletRotation2 = bullet.transform.rotation;
                     bulletRotation2.z = transform.rotation.z;
                     bullet.transform.rotation = bulletRotation2;
@@ -450,8 +450,7 @@ public class avion : MonoBehaviour
         DeoAviona = GameObject.FindGameObjectsWithTag("DeoAviona");
         if (info.tag == "Planina")
         {
-            pratiAvion pratiAvion2 = ((pratiAvion) Camera.main.GetComponent(typeof(pratiAvion)));
-            pratiAvion2.enabled = false;
+            ((pratiAvion) Camera.main.GetComponent(typeof(pratiAvion))).enabled = false;
             touchAllowed = false;
             AvionCheckpoint.currentCheckpoint = 0;
             kapija = 0;
@@ -493,8 +492,7 @@ public class avion : MonoBehaviour
             {
                 AvionCheckpoint.currentCheckpoint = 0;
                 kapija = 0;
-                pratiAvion pratiAvion3 = ((pratiAvion) Camera.main.GetComponent(typeof(pratiAvion)));
-                pratiAvion3.enabled = false;
+                ((pratiAvion) Camera.main.GetComponent(typeof(pratiAvion))).enabled = false;
                 touchAllowed = false;
                 for (int k = 0; k < DeoAviona.Length; k++)
                 {

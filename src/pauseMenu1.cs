@@ -92,8 +92,7 @@ public class pauseMenu1 : MonoBehaviour
 			
 			// Sorting by name is ordinal per character, so "score10" comes before "score2". Object
 			// names must sort in level order, or scores land on the wrong labels.
-			IEnumerable<GameObject> sortedEnum = objs.OrderBy (go => go.name);	
-			List<GameObject> sortedList = sortedEnum.ToList ();
+			List<GameObject> sortedList = objs.OrderBy (go => go.name).ToList ();
 			foreach (string str in scores) {
 				string s = "score" + (indeks + 1);
 				float i = PlayerPrefs.GetFloat (s);
@@ -413,21 +412,20 @@ public class pauseMenu1 : MonoBehaviour
 	/// function ShowSensitivity
 	/// </summary>
 	public void ShowSensitivity(){
-		float osi = PlayerPrefs.GetFloat("sensitivity");
-		System.Object options = null;
-		float tttt = osi;
+		float sensitivity = PlayerPrefs.GetFloat("sensitivity");
+		string options = null;
 
 		// Exact float match against the same literals the buttons store. A missing key (0) or any
 		// other value shows as Default.
-		if (tttt == 0.0005f) {
+		if (sensitivity == 0.0005f) {
 			options = @"Slowest";
-		} else if (tttt == 0.0006f) {
+		} else if (sensitivity == 0.0006f) {
 			options = @"Slow";
-		} else if (tttt == 0.0007f) {
+		} else if (sensitivity == 0.0007f) {
 			options = @"Default";
-		} else if (tttt == 0.001f) {
+		} else if (sensitivity == 0.001f) {
 			options = @"Fast";
-		} else if (tttt == 0.0013f) {
+		} else if (sensitivity == 0.0013f) {
 			options = @"Ultra";
 		} else {
 			options = @"Default";
@@ -554,8 +552,7 @@ public class pauseMenu1 : MonoBehaviour
 		GUILayout.Label("Levels");
 		int level = 0; 	
 		GameObject[] objs = GameObject.FindGameObjectsWithTag("Rezultati");
-		IEnumerable<GameObject> sortedEnum = objs.OrderBy (go => go.name);	
-		List<GameObject> sortedList = sortedEnum.ToList ();
+		List<GameObject> sortedList = objs.OrderBy (go => go.name).ToList ();
 
 		GUIStyle guiStyleLabel = new GUIStyle();
 		guiStyleLabel.fixedWidth = screenWidth/3;

@@ -55,9 +55,8 @@ public class spawn : MonoBehaviour {
 			// if there is no terrain below or above
 			if  (heightAboveGround == -1 && heightTop == -1) {
 				// move it above it's spawn position
-				float ysazad=clone.transform.position.y + 13;
                 Vector3 temp = clone.transform.position;
-				temp.y = ysazad;
+				temp.y += 13;
 				clone.transform.position = temp;                
 			}	
 

@@ -54,9 +54,8 @@ public class spawnBack : MonoBehaviour {
 			// if there is no terrain below or above
             if  (heightAboveGround == -1 && heightTop == -1) {
 				// move it above it's spawn position
-				float ysazad=clone.transform.position.y + 10;
                 Vector3 temp = clone.transform.position;
-				temp.y = ysazad;
+				temp.y += 10;
 				clone.transform.position = temp;                
 			}	
 

@@ -9,10 +9,9 @@ public class topBackground : MonoBehaviour
         // Integer division happens before rounding, so a 768-pixel screen gives 76 - 10 = 66
         // pixels of height.
         lifeSize = Mathf.RoundToInt(Screen.height/10)-10;
-        int intendedY = 1;
 
         Vector3 position = guiTexture.transform.position;
-        position.y = intendedY;
+        position.y = 1;
         guiTexture.transform.position = position;
 
         Rect inset = guiTexture.pixelInset;
