@@ -49,11 +49,11 @@ public class Hover : MonoBehaviour {
 			Destroy(clone, 12);
 		}
 		
-		float zVal = transform.position.y;
-		 if (zVal >= 65)  //your max range
+		float y = transform.position.y;
+		 if (y >= 65)  //your max range
              Destroy(gameObject);
  
-         if (zVal < -15)  //your min range
+         if (y < -15)  //your min range
              Destroy(gameObject);
 		
 	}

@@ -252,9 +252,9 @@ public class avion : MonoBehaviour
                 {
                     rotate = transform.rotation;
                     bullet = ((GameObject) Instantiate(missile, avionPoint.transform.position, rotate));
-                    Quaternion bulletRotation2 = bullet.transform.rotation;
-                    bulletRotation2.z = transform.rotation.z;
-                    bullet.transform.rotation = bulletRotation2;
+                    Quaternion bulletRotation = bullet.transform.rotation;
+                    bulletRotation.z = transform.rotation.z;
+                    bullet.transform.rotation = bulletRotation;
                     Destroy(bullet, 10);
                     brojRaketa--;
                 }
@@ -496,9 +496,9 @@ public class avion : MonoBehaviour
                 touchAllowed = false;
                 for (int k = 0; k < DeoAviona.Length; k++)
                 {
-                    GameObject deo2 = DeoAviona[k];
-                    deo2.transform.constantForce.torque = new Vector3(UnityEngine.Random.Range(-2, 2), UnityEngine.Random.Range(-2, 2), UnityEngine.Random.Range(-2, 2));
-                    deo2.transform.constantForce.force = new Vector3(UnityEngine.Random.Range(-2, 2), UnityEngine.Random.Range(-2, 2), UnityEngine.Random.Range(-2, 2));
+                    GameObject deo = DeoAviona[k];
+                    deo.transform.constantForce.torque = new Vector3(UnityEngine.Random.Range(-2, 2), UnityEngine.Random.Range(-2, 2), UnityEngine.Random.Range(-2, 2));
+                    deo.transform.constantForce.force = new Vector3(UnityEngine.Random.Range(-2, 2), UnityEngine.Random.Range(-2, 2), UnityEngine.Random.Range(-2, 2));
                 }
                 yield return new WaitForSeconds(1.7F);
                 Application.LoadLevel(Application.loadedLevel);

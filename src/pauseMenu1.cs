@@ -94,11 +94,11 @@ public class pauseMenu1 : MonoBehaviour
 			// names must sort in level order, or scores land on the wrong labels.
 			List<GameObject> sortedList = objs.OrderBy (go => go.name).ToList ();
 			foreach (string str in scores) {
-				string s = "score" + (indeks + 1);
-				float i = PlayerPrefs.GetFloat (s);
+				string key = "score" + (indeks + 1);
+				float time = PlayerPrefs.GetFloat (key);
 				// Needs at least as many tagged objects as scores entries, or the index runs past
 				// the list. A missing key reads as 0.
-				sortedList [indeks].guiText.text = i.ToString ();
+				sortedList [indeks].guiText.text = time.ToString ();
 				indeks++;
 			}
 		}
