@@ -76,9 +76,6 @@ public class pauseMenu1 : MonoBehaviour
 	private int toolbarInt;
 	private string[] toolbarStrings = new string[]{"Controls", "Graphics", "Sensitivity"};
 
-	/// <summary>
-	/// function Awake
-	/// </summary>
 	public void Awake(){
 
 		// Pages are 95% of the screen width, and BeginPage starts them 2.5% in from the left edge,
@@ -124,9 +121,6 @@ public class pauseMenu1 : MonoBehaviour
 		mySkin.button.padding.top = paddingSize;
 		mySkin.button.padding.bottom = paddingSize;
 	}
-	/// <summary>
-	/// function Start
-	/// </summary>
 	public void Start(){
         int level = PlayerPrefs.GetInt("Level");
 		int bestLevel = PlayerPrefs.GetInt("bestLevel");		
@@ -201,9 +195,6 @@ public class pauseMenu1 : MonoBehaviour
 			PauseGame();
 		}
 	}
-	/// <summary>
-	/// function Update
-	/// </summary>
 	public void Update(){
 		if (Input.GetKeyDown(KeyCode.Escape)) {
 			// Escape goes from a sub-page to the main page, from the main page back to the game,
@@ -221,9 +212,6 @@ public class pauseMenu1 : MonoBehaviour
 			}
 		}
 	}
-	/// <summary>
-	/// function OnGUI
-	/// </summary>
 	public void OnGUI(){		
 		GUI.depth = 5;
 		GUI.skin = mySkin;
@@ -281,9 +269,6 @@ public class pauseMenu1 : MonoBehaviour
 	
 	
 	
-	/// <summary>
-	/// function ShowCredits
-	/// </summary>
 	public void ShowCredits(){
 		BeginPage((int)screenWidth, (int)screenHeight);
 		
@@ -301,9 +286,6 @@ public class pauseMenu1 : MonoBehaviour
 
 		EndPage();
 	}
-	/// <summary>
-	/// function ShowOptions
-	/// </summary>
 	public void ShowOptions(){
 		BeginPage((int)screenWidth, (int)screenHeight);
 		
@@ -318,28 +300,17 @@ public class pauseMenu1 : MonoBehaviour
 	}
 	
 	
-	/// <summary>
-	/// function Available
-	/// </summary>
-	/// <param name="isAvailable"></param>
-	/// <returns></returns>
 	public string Available(object isAvailable){
 		// Convert.ToBoolean accepts the boxed bool from SystemInfo.
 		return (!Convert.ToBoolean(isAvailable)) ? "Not Available" : "Available";
 	}
 
-	/// <summary>
-	/// function ShowSystem
-	/// </summary>
 	public void ShowSystem(){
 		GUILayout.Label("Graphics: " + SystemInfo.graphicsDeviceName + " " + SystemInfo.graphicsMemorySize + "MB\n" +SystemInfo.graphicsDeviceVersion + "\n" +SystemInfo.graphicsDeviceVendor);
 		GUILayout.Label("Shadows: " + Available(SystemInfo.supportsShadows));
 		GUILayout.Label("Image Effects: " + Available(SystemInfo.supportsImageEffects));
 		GUILayout.Label("Render Textures: " + Available(SystemInfo.supportsRenderTextures));	
 	}
-	/// <summary>
-	/// function ShowGraphics
-	/// </summary>
 	public void ShowGraphics(){	
 		// The label reads back the current level, so after Decrease or Increase it shows the new
 		// name on the next frame.
@@ -355,9 +326,6 @@ public class pauseMenu1 : MonoBehaviour
 
 		GUILayout.EndHorizontal();
 	}
-	/// <summary>
-	/// function ShowReset
-	/// </summary>
 	public void ShowReset(){
 		BeginPage((int)screenWidth, (int)screenHeight);
 		GUILayout.Label("All scores will be lost.");
@@ -374,9 +342,6 @@ public class pauseMenu1 : MonoBehaviour
 		GUILayout.EndHorizontal();
 		EndPage();
 	}
-	/// <summary>
-	/// function ShowControls
-	/// </summary>
 	public void ShowControls(){
 		// A missing key reads as 0, so the default is normal controls with the loop in one
 		// direction.
@@ -408,9 +373,6 @@ public class pauseMenu1 : MonoBehaviour
 		}
 		GUILayout.EndHorizontal();		
 	}
-	/// <summary>
-	/// function ShowSensitivity
-	/// </summary>
 	public void ShowSensitivity(){
 		float sensitivity = PlayerPrefs.GetFloat("sensitivity");
 		string options = null;
@@ -456,27 +418,16 @@ public class pauseMenu1 : MonoBehaviour
 		}
 		GUILayout.EndHorizontal();		
 	}
-	/// <summary>
-	/// function ShowAudio
-	/// </summary>
 	public void ShowAudio(){
 		GUILayout.Label ("Volume");
 		AudioListener.volume = GUILayout.HorizontalSlider (AudioListener.volume, 0.0f, 1.0f);
 	}
 
-	/// <summary>
-	/// function BeginPage
-	/// </summary>
-	/// <param name="width"></param>
-	/// <param name="height"></param>
 	public void BeginPage(int width, int height){	
 			// The left edge is at 2.5% of the width, and the top is below the top bar.
 			GUILayout.BeginArea(new Rect(Screen.width - (Screen.width * 0.975f), menutop, width, height));
 	}
 	
-	/// <summary>
-	/// function EndPage
-	/// </summary>
 	public void EndPage(){
 		// The Back button is added last, below the page's own content, inside the same area.
 		if( currentPage != Page.Main ) {
@@ -486,9 +437,6 @@ public class pauseMenu1 : MonoBehaviour
 		GUILayout.EndArea();
 	}
 	
-	/// <summary>
-	/// function ShowPauseMenu
-	/// </summary>
 	public void ShowPauseMenu(){	
 		int level = PlayerPrefs.GetInt("Level");	
 		BeginPage((int)screenWidth,(int)screenHeight);
@@ -515,9 +463,6 @@ public class pauseMenu1 : MonoBehaviour
 	}
 	
 	
-	/// <summary>
-	/// function BackToGame
-	/// </summary>
 	public void BackToGame(){
 		int level = PlayerPrefs.GetInt("Level");	
 
@@ -530,9 +475,6 @@ public class pauseMenu1 : MonoBehaviour
 	}
 	
 	
-	/// <summary>
-	/// function ReloadLastLevel
-	/// </summary>
 	public void ReloadLastLevel(){
 		int level = PlayerPrefs.GetInt("Level");	
 		startPaused = false;
@@ -544,9 +486,6 @@ public class pauseMenu1 : MonoBehaviour
 	}
 		
 	
-	/// <summary>
-	/// function ShowLevels
-	/// </summary>
 	public void ShowLevels(){		
 		BeginPage((int)screenWidth, (int)screenHeight);
 		GUILayout.Label("Levels");
@@ -620,9 +559,6 @@ public class pauseMenu1 : MonoBehaviour
 	}
 	
 	
-	/// <summary>
-	/// function PauseGame
-	/// </summary>
 	public void PauseGame(){
 		// Pausing again while paused keeps the saved timeScale, so a later unpause does not leave
 		// the game frozen.
@@ -641,9 +577,6 @@ public class pauseMenu1 : MonoBehaviour
 		currentPage = Page.Main;
 	}
 	
-	/// <summary>
-	/// function UnPauseGame
-	/// </summary>
 	public void UnPauseGame(){
 		Time.timeScale = savedTimeScale;
 		// avion
@@ -657,10 +590,6 @@ public class pauseMenu1 : MonoBehaviour
 		currentPage = Page.None;
 	}
 	
-	/// <summary>
-	/// function IsGamePaused
-	/// </summary>
-	/// <returns></returns>
 	public static bool IsGamePaused(){
 		return (Time.timeScale == 0);
 	}
