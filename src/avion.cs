@@ -234,7 +234,7 @@ public class avion : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.D) && brojRaketa > 0)
             {
                 rotate = transform.rotation;
-                bullet = ((GameObject) Instantiate(missile, avionPoint.transform.position, rotate));
+                bullet = (GameObject) Instantiate(missile, avionPoint.transform.position, rotate);
                 Quaternion bulletRotation = bullet.transform.rotation;
                 bulletRotation.z = transform.rotation.z;
                 bullet.transform.rotation = bulletRotation;
@@ -251,7 +251,7 @@ public class avion : MonoBehaviour
                 if (Input.GetTouch(i).tapCount == 2 && brojRaketa > 0)
                 {
                     rotate = transform.rotation;
-                    bullet = ((GameObject) Instantiate(missile, avionPoint.transform.position, rotate));
+                    bullet = (GameObject) Instantiate(missile, avionPoint.transform.position, rotate);
                     Quaternion bulletRotation = bullet.transform.rotation;
                     bulletRotation.z = transform.rotation.z;
                     bullet.transform.rotation = bulletRotation;
@@ -469,7 +469,7 @@ public class avion : MonoBehaviour
                 deo.transform.constantForce.torque = new Vector3(UnityEngine.Random.Range(-2, 2), UnityEngine.Random.Range(-2, 2), UnityEngine.Random.Range(-2, 2));
                 deo.transform.constantForce.force = new Vector3(UnityEngine.Random.Range(-2, 2), UnityEngine.Random.Range(-2, 2), UnityEngine.Random.Range(-2, 2));
             }
-            GameObject explPlanina = ((GameObject) Instantiate(explosion, transform.position, Quaternion.identity));
+            GameObject explPlanina = (GameObject) Instantiate(explosion, transform.position, Quaternion.identity);
             Destroy(explPlanina, 1);
             yield return new WaitForSeconds(1.7F);
             touchAllowed = true;
@@ -483,7 +483,7 @@ public class avion : MonoBehaviour
             brzina -= 0.5F;
             Debug.Log(brzina);
             audio.PlayOneShot(crashSound);
-            GameObject explAvion = ((GameObject) Instantiate(explosion, transform.position, Quaternion.identity));
+            GameObject explAvion = (GameObject) Instantiate(explosion, transform.position, Quaternion.identity);
             Destroy(info.gameObject);
             Destroy(explAvion, 1);
             // Reset of checkpoint progress and the reload happen only once lives run out;
@@ -517,7 +517,7 @@ public class avion : MonoBehaviour
     public virtual void Paket(int zbir)
     {
         life += zbir;
-        TimeDiff -= (0.5F);
+        TimeDiff -= 0.5F;
         brzina += 0.8F;
     }
     

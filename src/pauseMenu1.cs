@@ -470,7 +470,7 @@ public class pauseMenu1 : MonoBehaviour
 		if (level == 0) {				
 			Application.LoadLevel ("Level1");
 		} else {
-			Application.LoadLevel (("Level" + level));
+			Application.LoadLevel ("Level" + level);
 		}
 	}
 	
@@ -481,7 +481,7 @@ public class pauseMenu1 : MonoBehaviour
 		if (level == 0) {				
 			Application.LoadLevel ("Level1");
 		} else {
-			Application.LoadLevel (("Level" + level));
+			Application.LoadLevel ("Level" + level);
 		}
 	}
 		
@@ -526,7 +526,7 @@ public class pauseMenu1 : MonoBehaviour
 					PlayerPrefs.SetInt("Level", level + 1);
 					UnPauseGame();
 					// Loads by build index, so level N has to be scene N in the build order.
-					Application.LoadLevel((level + 1));
+					Application.LoadLevel(level + 1);
 				}
 			} else {
 				if (num != 0) {
@@ -538,7 +538,7 @@ public class pauseMenu1 : MonoBehaviour
 					if (num!=0) {
                         PlayerPrefs.SetInt("Level", level + 1);
 						UnPauseGame();
-						Application.LoadLevel((level + 1));
+						Application.LoadLevel(level + 1);
 					}
 				}
 			}
